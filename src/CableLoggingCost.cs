@@ -257,6 +257,7 @@ namespace CostFunctionsNorway
             FelledVolumeM3f = felledVolM3fubPerHa;
             AverageVolumeOfFelledTrees = avgVolPerTreeM3fub;
             Slope = slope;
+            _steepSlope = slope;
             return HarvesterCostFinalFelling();
         }
     }

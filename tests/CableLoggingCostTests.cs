@@ -65,4 +65,14 @@ public class CableLoggingCostTests
         Result own = new Result(new TreatmentData(), new TreatmentData { FelledVolume = 250.0, FelledStems = 500.0 });
         Assert.Equal(74225.3, Price(new CableLoggingCost(), unit, 2, other, own, other), 1);
     }
+
+    [Fact]
+    public void HarvestCostForTestingUsesTheGivenSlope()
+    {
+        var calc = new CableLoggingCost();
+        Assert.Equal(74225.3, calc.CalculateHarvestCostForTesting(2.0, 200.0, 250.0, 0.5, SlopeType.steep, false), 1);
+        Assert.Equal(1e9, calc.CalculateHarvestCostForTesting(2.0, 300.0, 250.0, 0.5, SlopeType.steep, false));
+        Assert.Equal(Price(new CableLoggingCost(), Unit(200.0, SlopeType.gentle)),
+            calc.CalculateHarvestCostForTesting(2.0, 200.0, 250.0, 0.5, SlopeType.gentle, false), 1);
+    }
 }
