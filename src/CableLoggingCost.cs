@@ -18,7 +18,7 @@ namespace CostFunctionsNorway
     {
         private double _area;
         private double _ayd; //Average yarding distance
-        private SlopeType? _steepSlope;
+        private SlopeType? _slope;
         private int _forwardingDist;
 
         /// <summary>
@@ -166,7 +166,7 @@ namespace CostFunctionsNorway
             _area = tUnit.AreaFactor;
             // Slope is captured after base initialization so the harvester cost compares against
             // the value set for this unit.
-            _steepSlope = Slope;
+            _slope = Slope;
             // AYD is read from a user-defined stand column and has no default, so a missing value
             // stops the calculation here.
             if (tUnit.StandObjectData.UserDefined10 == null)
@@ -209,13 +209,13 @@ namespace CostFunctionsNorway
             }
             // Stands below steep fall back to the base class harvester cost, so cable rates apply
             // only from steep upward.
-            if (_steepSlope < SlopeType.steep)
+            if (_slope < SlopeType.steep)
             {
                 return base.HarvesterCostFinalFelling();
             }
             // The cable must reach twice the average yarding distance; with default reach 500 m,
             // an AYD above 250 m is priced out.
-            if (_steepSlope >= SlopeType.steep && 2 * _ayd > MaximumReach)
+            if (_slope >= SlopeType.steep && 2 * _ayd > MaximumReach)
             {
                 // More than Maximum reach (m); a prohibitively high cost is returned
                 return 1e9;
@@ -257,7 +257,7 @@ namespace CostFunctionsNorway
             FelledVolumeM3f = felledVolM3fubPerHa;
             AverageVolumeOfFelledTrees = avgVolPerTreeM3fub;
             Slope = slope;
-            _steepSlope = slope;
+            _slope = slope;
             return HarvesterCostFinalFelling();
         }
     }
