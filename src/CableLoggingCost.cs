@@ -222,20 +222,20 @@ namespace CostFunctionsNorway
             }
             // Felling time in min/m3: per-tree time spread over the average tree volume plus the
             // per-m3 time. With the defaults and 0.5 m3 trees, (0.25 + 3*0.5)/0.5 = 3.5 min/m3.
-            double a = (A + (B * AverageVolumeOfFelledTrees)) / AverageVolumeOfFelledTrees;
+            double fellingTime = (A + (B * AverageVolumeOfFelledTrees)) / AverageVolumeOfFelledTrees;
             // Rigging time per site is spread over the stand's total felled volume (per-hectare
             // volume times area factor), so it is zero-volume or zero-area sensitive: either gives
             // division by zero.
-            double b = C / (FelledVolumeM3f * _area);
+            double riggingTime = C / (FelledVolumeM3f * _area);
             // Yarding time per m3: terminal time plus a round trip of twice the average yarding
             // distance at line speed, divided by load size. With defaults and AYD 200 m, (4 +
             // 400/90)/1 ≈ 8.44 min/m3.
-            double c = (D + 2 * _ayd / E) / F;
-            double d = (G + H * AverageVolumeOfFelledTrees) / AverageVolumeOfFelledTrees;
+            double yardingTime = (D + 2 * _ayd / E) / F;
+            double processingTime = (G + H * AverageVolumeOfFelledTrees) / AverageVolumeOfFelledTrees;
             // Each stage rate in min/m3 is priced at its hourly cost, summed, scaled by felled
             // volume and divided by 60 to turn minutes into hours.
-            double cost = FelledVolumeM3f * (a * HourCostFelling + b * HourCostRigging + c
-                * HourCostYarding + d * HourCostProcessingAtLanding) / 60;
+            double cost = FelledVolumeM3f * (fellingTime * HourCostFelling + riggingTime * HourCostRigging + yardingTime
+                * HourCostYarding + processingTime * HourCostProcessingAtLanding) / 60;
             //To include a utilization percentage of the link.
             if (SystemUtilization > 0.0)
             {
