@@ -185,7 +185,7 @@ namespace CostFunctionsNorway
         protected override double ForwarderCostFinalFelling()
         {
             //Forwarding cost is zero when TerrainTransportDistance is zero, otherwise calculated in 
-            //the base class (CostCalculatorSkogForskAdvanced)
+            //the base class (CostCalculatorSkogforskAdvanced)
             //In reality, no forwarding is carried out in cable logging in Norway.
             if (TerrainTransportDistance > 0.0)
             {
